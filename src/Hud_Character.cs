@@ -439,6 +439,7 @@ public class Hud_Character : MonoBehaviour
                 GUI.DrawTexture(new Rect(inv.x + newScaleGUI * 30, inv.y + newScaleGUI * 2, newScaleGUI * 33, newScaleGUI * 33), getIcone, ScaleMode.ScaleToFit);
 
 
+                int TypeItemSel = (int)ItemSelectionado.TipoItem;
                 //Texto
                 {
                     //Poder;
@@ -446,7 +447,6 @@ public class Hud_Character : MonoBehaviour
                     GUI.skin.label.fontSize = (int)(scaleGUI * 5);
                     GUI.skin.label.font = fonts[0];
                     GUI.Label(new Rect(inv.x + newScaleGUI, inv.y + newScaleGUI * 8, inv.width, newScaleGUI * 4), ItemSelectionado.Poder.ToString());
-                    int TypeItemSel = (int)ItemSelectionado.TipoItem;
                     // When the power number has two digits, the type icon is pushed 3 units
                     // further right so it does not overlap the number.
                     GUI.DrawTexture(

@@ -294,7 +294,7 @@ public class Hud_MenuPrincipal : MonoBehaviour
 
                 sizeBtn = new Vector2(30 * sx, 10 * sx);
                 GUI.skin.label.alignment = TextAnchor.MiddleCenter;
-                if (Hud.Button(new Rect((Screen.width - sx * 13 - sideHud) / 2 - sizeBtn.x / 2, Screen.height - sx * 5 - sizeBtn.y, sizeBtn.x, sizeBtn.y), Textos[5].ToUpper()))
+                if (Hud.Button(new Rect((Screen.width - sx * 13 - sideHud) / 2 - sizeBtn.x / 2, Screen.height - sx * 5 - sizeBtn.y, sizeBtn.x, sizeBtn.y), Textos[5].ToUpper(), Color.white))
                 {
                     SetAba(1);
                 }
@@ -311,7 +311,7 @@ public class Hud_MenuPrincipal : MonoBehaviour
                 GUI.skin.label.font = fonts[1];
                 // The Apply button shows only while the typed text differs from the current name.
                 // It saves the name under Player{n}_Name.
-                if (tempName != nome && Hud.Button(new Rect(nm.x, nm.y + nm.height, nm.width, nm.height), Textos[6]))
+                if (tempName != nome && Hud.Button(new Rect(nm.x, nm.y + nm.height, nm.width, nm.height), Textos[6], Color.white))
                 {
                     PlayerPrefs.SetString("Player" + PlayerSelection + "_Name", tempName);
                     Player.GetComponent<CustomPlayer>().setName(tempName);

@@ -102,7 +102,7 @@ public class PlayerController : MonoBehaviour
         RefleshEquip();
 
         NewBlink();
-        GetComponent<CustomPlayer>().LoadPlayer();
+        GetComponent<CustomPlayer>().LoadPlayer(0);
     }
     #endregion
 
