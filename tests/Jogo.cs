@@ -1,0 +1,55 @@
+// Test helper: a fresh save file, the Portuguese culture, the example's host started on scene 0, and
+// its output captured.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class Jogo : IDisposable
+{
+    protected readonly StringWriter Saida = new StringWriter();
+    readonly TextWriter console = Console.Out;
+
+    protected Jogo()
+    {
+        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt"));
+        PlayerPrefs.DeleteAll();
+        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = new CultureInfo("pt-BR");
+        Console.SetOut(Saida);
+    }
+    public void Dispose() => Console.SetOut(console);
+
+    protected void Iniciar() => Host.Start();
+    protected void Cmd(params string[] linhas)
+    {
+        foreach (string l in linhas) Host.Run(l);
+    }
+    protected string Tela() => Host.Screen();
+    protected static T Achar<T>() where T : Component => UnityEngine.Object.FindObjectOfType<T>();
+
+    /// <summary>Clicks the middle of the first text drawn last frame that equals it.</summary>
+    protected void Clicar(string texto)
+    {
+        var t = GUI.Drawn.FirstOrDefault(d => d.text == texto);
+        Assert.True(t.text != null, "not on screen: " + texto + "\n" + Tela());
+        Cmd($"click {t.rect.x + t.rect.width / 2:0} {t.rect.y + t.rect.height / 2:0}");
+    }
+    /// <summary>Title, then the main view.</summary>
+    protected void MenuPrincipal()
+    {
+        Iniciar();
+        Cmd("wait 0.2", "click 960 540", "wait 0.2");
+    }
+    /// <summary>From the main view through the loading screen into the camp.</summary>
+    protected void Acampamento()
+    {
+        MenuPrincipal();
+        Clicar("JOGAR");
+        Cmd("wait 1");
+        Assert.Equal("Acampamento", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+    }
+}
