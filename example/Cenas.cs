@@ -307,7 +307,7 @@ public static class Cenas
         GameObject joystick = Controle<Joystick>("Joystick", controles.transform, new Vector3(220, 300, 0));
         Joystick js = joystick.GetComponent<Joystick>();
         js.raio = 150;
-        js.handle = Novo("Alavanca", joystick.transform);
+        js.handle = Novo("Pegador", joystick.transform);
         js.handle.AddComponent<Image>();
         JoystickButton[] botoes = new JoystickButton[2];
         Vector3[] posBotao = { new Vector3(1750, 300, 0), new Vector3(1750, 540, 0) };

@@ -78,7 +78,7 @@ public static class Host
             TMPro.TextMeshPro tmp = g.GetComponent<TMPro.TextMeshPro>();
             Collider col = g.GetComponent<Collider>();
             if (!g.activeInHierarchy || cam == null || (tmp == null && (col == null || !col.enabled))) continue;
-            Vector3 p = cam.WorldToScreenPoint(g.transform.position);
+            Vector3 p = cam.WorldToScreenPoint(tmp != null ? g.transform.position : col.Center);
             if (p.z <= 0 || p.x < 0 || p.x > UnityEngine.Screen.width || p.y < 0 || p.y > UnityEngine.Screen.height) continue;
             lines.Add($"object {g.name} {p.x:0} {UnityEngine.Screen.height - p.y:0}" + (tmp != null ? " \"" + tmp.text + "\"" : ""));
         }

@@ -9,6 +9,8 @@ namespace UnityEngine
 {
     public abstract class Collider : Component
     {
+        /// <summary>The collider's centre in the world.</summary>
+        public abstract Vector3 Center { get; }
         [SerializeField] internal bool enabledField = true;
         public bool enabled { get => enabledField; set => enabledField = value; }
         /// <summary>Whether a sphere of radius r at p overlaps the collider (strictly).</summary>
@@ -17,11 +19,13 @@ namespace UnityEngine
         internal abstract float Cast(Vector3 o, Vector3 dir, float r);
     }
 
-    public class CapsuleCollider : Collider
+    /// <summary>The shape that CapsuleCollider and CharacterController share (both Colliders, as in Unity).</summary>
+    public abstract class CapsuleShape : Collider
     {
         public Vector3 center = new Vector3(0, 1, 0);
         public float radius = 0.5f, height = 2;
 
+        public override Vector3 Center => transform.TransformPoint(center);
         void Segment(out Vector3 a, out Vector3 b)
         {
             Vector3 c = transform.TransformPoint(center), up = transform.up * Mathf.Max(0, height / 2 - radius);
@@ -50,7 +54,9 @@ namespace UnityEngine
         }
     }
 
-    public class CharacterController : CapsuleCollider
+    public class CapsuleCollider : CapsuleShape { }
+
+    public class CharacterController : CapsuleShape
     {
         /// <summary>Moves, without sinking through the top of a box collider below (the ground).</summary>
         public void Move(Vector3 motion)
@@ -74,6 +80,7 @@ namespace UnityEngine
     public class BoxCollider : Collider
     {
         public Vector3 center = Vector3.zero, size = Vector3.one;
+        public override Vector3 Center => transform.TransformPoint(center);
         internal void Bounds(out Vector3 c, out Vector3 half)
         {
             c = transform.TransformPoint(center);
