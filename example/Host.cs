@@ -9,6 +9,9 @@ using UnityEngine;
 public static class Host
 {
     public const float FrameTime = 0.02f;
+    /// <summary>The start keeps 50 frames a real second (web requests take real time); tests step at once.</summary>
+    public static bool TempoReal;
+    static readonly System.Diagnostics.Stopwatch relogio = System.Diagnostics.Stopwatch.StartNew();
 
     public static void Start()
     {
@@ -20,7 +23,16 @@ public static class Host
         Engine.LoadScene(0);
     }
 
-    static void Frame() => Engine.Step();
+    static void Frame()
+    {
+        if (TempoReal)
+        {
+            int resta = (int)(FrameTime * 1000 - relogio.ElapsedMilliseconds);
+            if (resta > 0) System.Threading.Thread.Sleep(resta);
+            relogio.Restart();
+        }
+        Engine.Step();
+    }
     public static void Frames(float seconds)
     {
         for (int i = 0, n = (int)Math.Round(seconds / FrameTime); i < n && !Application.quitRequested; i++) Frame();

@@ -5,6 +5,7 @@ public static class Program
 {
     public static void Main()
     {
+        Host.TempoReal = true;
         Host.Start();
         string line;
         while ((line = Console.ReadLine()) != null)

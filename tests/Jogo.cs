@@ -21,7 +21,7 @@ public abstract class Jogo : IDisposable
         CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = new CultureInfo("pt-BR");
         Console.SetOut(Saida);
     }
-    public void Dispose() => Console.SetOut(console);
+    public virtual void Dispose() => Console.SetOut(console);
 
     protected void Iniciar() => Host.Start();
     protected void Cmd(params string[] linhas)
