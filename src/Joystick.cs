@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Joystick virtual da tela: o centro é transform.position (pixels, origem embaixo à esquerda) com
-/// raio em pixels. Um toque que começa dentro dele e continua pressionado dá Horizontal e Vertical
-/// (deslocamento / raio, comprimento no máximo 1) e leva o handle junto.
+/// On-screen joystick. Its centre is transform.position (pixels, origin bottom-left) and raio its
+/// radius in pixels. A touch that starts inside it and is held gives Horizontal and Vertical
+/// (offset / raio, length at most 1) and moves the handle with it.
 /// </summary>
 public class Joystick : MonoBehaviour
 {

@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Botão virtual redondo: pressionado enquanto um toque que começou dentro do círculo
-/// (centro transform.position em pixels, origem embaixo à esquerda) continua. animHit[0] é o
-/// botão e animHit[1] o ícone do item equipado.
+/// Round on-screen button: pressed while a touch that started inside its circle (centre
+/// transform.position in pixels, origin bottom-left) is held. animHit[0] is the button and
+/// animHit[1] the icon of the equipped item.
 /// </summary>
 public class JoystickButton : MonoBehaviour
 {

@@ -64,6 +64,13 @@ public class AcampamentoTests : Jogo
         Assert.True(Vector3.Angle(modelo.forward, cam.right) < 1);
         Assert.Equal(25, Vector3.Distance(cam.position, Jogador.transform.position), 1);
         Assert.Equal(5 * 145 / 150f / 3, Jogador.Anim.GetFloat("Velocidade"), 1);
+        Joystick js = Achar<Joystick>();
+        Assert.Equal((0f, 0f), (js.Horizontal, js.Vertical));
+        Assert.Equal(js.transform.position, js.handle.transform.position);
+        // A press that starts outside the joystick does not drive it.
+        x = Jogador.transform.position.x;
+        Cmd("hold 600 780 0.5");
+        Assert.Equal(x, Jogador.transform.position.x);
 
         // Ground on layer 9 just ahead stops the player.
         Jogador.transform.position = new Vector3(28, 0, 0);
