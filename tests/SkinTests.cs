@@ -41,7 +41,8 @@ public class SkinTests : Jogo
         Cmd("type \\b\\b\\b\\b\\b\\b" + nome, "wait 0.02");
         Clicar("Aplicar nome");
         if (depois != null) Cmd(depois);
-        for (int i = 0; i < 500 && Engine.RunningCoroutines > 0; i++) { Cmd("wait 0.02"); Thread.Sleep(5); }
+        var relogio = System.Diagnostics.Stopwatch.StartNew();
+        while (Engine.RunningCoroutines > 0 && relogio.Elapsed.TotalSeconds < 15) { Cmd("wait 0.02"); Thread.Sleep(5); }
         Cmd("wait 0.1");
     }
     void Editor()
