@@ -78,8 +78,7 @@ public class AcampamentoTests : Jogo
         Assert.InRange(Jogador.transform.position.x, 29.8f, 30f);
 
         Cmd("event StepSound", "event StepSound", "wait 0.02");
-        string[] passos = Engine.Objects.Select(o => o.GetComponent<AudioSource>()).Where(a => a && a.clip && a.clip.name.StartsWith("passo")).Select(a => a.clip.name).ToArray();
-        Assert.Equal(new[] { "passo0", "passo1" }, passos);
+        Assert.Equal(new[] { "passo0", "passo1" }, Sons("passo"));
         MeleeWeaponTrail rastro = Jogador.GetComponent<CustomPlayer>().MaoD.GetComponentInChildren<MeleeWeaponTrail>();
         Cmd("event Trail 1");
         Assert.True(rastro.Emit);

@@ -8,19 +8,12 @@ public class CombateTests : Jogo
     MonstroController Boneco => Engine.Objects.First(o => o.name == "Boneco").GetComponent<MonstroController>();
     const string Ataque = "hold 1750 780", Arco = "hold 1750 540";
 
-    static string[] Sons(string prefixo) => Engine.Objects.Select(o => o.GetComponent<AudioSource>())
-        .Where(a => a && a.clip && a.clip.name.StartsWith(prefixo) && a.isPlaying).Select(a => a.clip.name).ToArray();
     static MonstroController Zumbi(Vector3 pos)
     {
         BancoDados.monstros z = BancoDados.thisComponent.Monstros[2];
         GameObject g = Object.Instantiate(z.prefab, pos, Quaternion.identity);
         g.GetComponent<MonstroController>().StartMonstro(z);
         return g.GetComponent<MonstroController>();
-    }
-    void ClicarNo(string nome)
-    {
-        Vector3 p = Camera.main.WorldToScreenPoint(Engine.Objects.First(o => o.name == nome).GetComponent<Collider>().Center);
-        Cmd($"click {p.x:0} {Screen.height - p.y:0}");
     }
 
     [Fact]

@@ -31,6 +31,15 @@ public abstract class Jogo : IDisposable
     protected string Tela() => Host.Screen();
     protected static T Achar<T>() where T : Component => UnityEngine.Object.FindObjectOfType<T>();
 
+    /// <summary>Names of the clips that the scene's sound sources play now, whose names start with the prefix.</summary>
+    protected static string[] Sons(string prefixo) => Engine.Objects.Select(o => o.GetComponent<AudioSource>())
+        .Where(a => a && a.clip && a.clip.name.StartsWith(prefixo) && a.isPlaying).Select(a => a.clip.name).ToArray();
+    /// <summary>Clicks the screen point of the centre of the named object's collider.</summary>
+    protected void ClicarNo(string nome)
+    {
+        Vector3 p = Camera.main.WorldToScreenPoint(Engine.Objects.First(o => o.name == nome).GetComponent<Collider>().Center);
+        Cmd($"click {p.x:0} {Screen.height - p.y:0}");
+    }
     /// <summary>Clicks the middle of the first text drawn last frame that equals it.</summary>
     protected void Clicar(string texto)
     {

@@ -16,8 +16,8 @@ public class LojaInventarioTests : Jogo
     void AbrirLoja()
     {
         Acampamento();
-        Vector3 p = Camera.main.WorldToScreenPoint(Loja.NPC.GetComponent<Collider>().Center);
-        Cmd($"click {p.x:0} {Screen.height - p.y:0}", "wait 0.1");
+        ClicarNo("Ferreiro");
+        Cmd("wait 0.1");
     }
 
     [Fact]
@@ -25,7 +25,7 @@ public class LojaInventarioTests : Jogo
     {
         AbrirLoja();
         Assert.True(Loja.Ativo);
-        Assert.Contains(Engine.Objects, o => o.GetComponent<AudioSource>() is AudioSource a && a.clip && a.clip.name == "ferreiro0");
+        Assert.Equal(new[] { "ferreiro0" }, Sons("ferreiro0"));
         Assert.False(Achar<Joystick>().GetComponent<Image>().enabled);
         Assert.False(Achar<InputController>().virtualButtonAtack.animHit[1].GetComponent<Image>().enabled);
 
