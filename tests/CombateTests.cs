@@ -57,7 +57,7 @@ public class CombateTests : Jogo
     {
         Acampamento();
         CustomPlayer cp = Jogador.GetComponent<CustomPlayer>();
-        Cmd("hold 1750 540 0.02");
+        Cmd(Arco + " 0.02");
         Assert.True(Jogador.Anim.GetBool("ArcoAtaque"));
         Assert.NotNull(cp.MaoE.GetComponentInChildren<Sprite2D3D>());
         Assert.NotEmpty(Sons("arco_carregar"));

@@ -40,19 +40,31 @@ public abstract class Jogo : IDisposable
         Vector3 p = Camera.main.WorldToScreenPoint(Engine.Objects.First(o => o.name == nome).GetComponent<Collider>().Center);
         Cmd($"click {p.x:0} {Screen.height - p.y:0}");
     }
-    /// <summary>Clicks the middle of the first text drawn last frame that equals it.</summary>
-    protected void Clicar(string texto)
+    /// <summary>"X Y" of the middle of the first text drawn last frame that equals it.</summary>
+    protected string Centro(string texto)
     {
         var t = GUI.Drawn.FirstOrDefault(d => d.text == texto);
         Assert.True(t.text != null, "not on screen: " + texto + "\n" + Tela());
-        Cmd($"click {t.rect.x + t.rect.width / 2:0} {t.rect.y + t.rect.height / 2:0}");
+        return $"{t.rect.x + t.rect.width / 2:0} {t.rect.y + t.rect.height / 2:0}";
     }
+    /// <summary>Clicks the middle of the first text drawn last frame that equals it.</summary>
+    protected void Clicar(string texto) => Cmd("click " + Centro(texto));
     /// <summary>Title, then the main view.</summary>
     protected void MenuPrincipal()
     {
         Iniciar();
         Cmd("wait 0.2", "click 960 540", "wait 0.2");
     }
+    /// <summary>From the main view into the hero editor.</summary>
+    protected void EditorDeHeroi()
+    {
+        MenuPrincipal();
+        Clicar("ALTERNAR HERÓI");
+        Cmd("wait 0.1");
+    }
+    protected static CustomPlayer Heroi => Achar<Hud_MenuPrincipal>().Player.GetComponent<CustomPlayer>();
+    /// <summary>"click X Y" on slot a of the hero editor's skin grid.</summary>
+    protected static string Slot(int a) => $"click {980 + 200 * (a % 4)} {190 + 240 * (a / 4)}";
     /// <summary>From the main view through the loading screen into the camp.</summary>
     protected void Acampamento()
     {

@@ -10,8 +10,7 @@ public class LojaInventarioTests : Jogo
 
     void Segurar(string texto, float segundos)
     {
-        var t = GUI.Drawn.First(d => d.text == texto).rect;
-        Cmd($"hold {t.x + t.width / 2:0} {t.y + t.height / 2:0} {segundos.ToString(System.Globalization.CultureInfo.InvariantCulture)}", "wait 0.1");
+        Cmd($"hold {Centro(texto)} {segundos.ToString(System.Globalization.CultureInfo.InvariantCulture)}", "wait 0.1");
     }
     void AbrirLoja()
     {

@@ -6,8 +6,6 @@ using Xunit;
 
 public class MenuTests : Jogo
 {
-    static Vector2 Slot(int a) => new Vector2(890 + 200 * (a % 4) + 90, 80 + 240 * (a / 4) + 110);
-    CustomPlayer Heroi => GameObject.FindObjectOfType<Hud_MenuPrincipal>().Player.GetComponent<CustomPlayer>();
 
     void Configuracoes(string pagina)
     {
@@ -20,11 +18,9 @@ public class MenuTests : Jogo
     [Fact]
     public void EditorDeHeroiTrocaSkinENome()
     {
-        MenuPrincipal();
-        Clicar("ALTERNAR HERÓI");
-        Cmd("wait 0.1");
+        EditorDeHeroi();
         // Sorted by group: 0 Custom, 3 Youtubers, 4 Parceiros, 2 Games, 1 Outros.
-        Cmd($"click {Slot(1).x} {Slot(1).y}");
+        Cmd(Slot(1));
         BancoDados.Skin escolhida = BancoDados.thisComponent.skin[3];
         Assert.Equal(3, PlayerPrefs.GetInt("Player0_Skin"));
         Assert.Same(escolhida.textura, Heroi.modelCorp.GetComponent<Renderer>().material.mainTexture);
@@ -151,8 +147,7 @@ public class MenuTests : Jogo
     public void SairEncerraOJogo()
     {
         MenuPrincipal();
-        var sair = GUI.Drawn.First(d => d.text == "Sair").rect;
-        Assert.False(Host.Run($"click {sair.x + 5} {sair.y + 5}"));
+        Assert.False(Host.Run("click " + Centro("Sair")));
         Assert.True(Application.quitRequested);
     }
 

@@ -30,9 +30,7 @@ public class SkinTests : Jogo
         return p;
     }
 
-    CustomPlayer Heroi => Achar<Hud_MenuPrincipal>().Player.GetComponent<CustomPlayer>();
     Texture Corpo => Heroi.modelCorp.GetComponent<Renderer>().material.mainTexture;
-    const string Slot0 = "click 980 190", Slot1 = "click 1180 190";
 
     /// <summary>Applies a name in the hero editor, then runs frames until the download has ended.</summary>
     void AplicarNome(string nome, string depois = null)
@@ -45,17 +43,11 @@ public class SkinTests : Jogo
         while (Engine.RunningCoroutines > 0 && relogio.Elapsed.TotalSeconds < 15) { Cmd("wait 0.02"); Thread.Sleep(5); }
         Cmd("wait 0.1");
     }
-    void Editor()
-    {
-        MenuPrincipal();
-        Clicar("ALTERNAR HERÓI");
-        Cmd("wait 0.1");
-    }
 
     [Fact]
     public void NomeBaixaASkinDoServidor()
     {
-        Editor();
+        EditorDeHeroi();
         AplicarNome("Ana");
         Assert.Equal(1, Hud_MenuPrincipal.customSkinType);
         Assert.NotNull(Hud_MenuPrincipal.customSkin);
@@ -63,9 +55,9 @@ public class SkinTests : Jogo
         Assert.Equal(64, Heroi.tempSkin.height);
         Assert.All(Heroi.olho.GetComponent<OlhosAnim>().olho, o => Assert.False(o.activeSelf));
 
-        Cmd(Slot1, "wait 0.1");
+        Cmd(Slot(1), "wait 0.1");
         Assert.Same(BancoDados.thisComponent.skin[3].textura, Corpo);
-        Cmd(Slot0, "wait 0.1");
+        Cmd(Slot(0), "wait 0.1");
         Assert.Equal(0, PlayerPrefs.GetInt("Player0_Skin"));
         Assert.Same(Heroi.tempSkin, Corpo);
 
@@ -77,7 +69,7 @@ public class SkinTests : Jogo
     [Fact]
     public void SkinIncompativelDesconhecidaOuSemServidor()
     {
-        Editor();
+        EditorDeHeroi();
         Texture padrao = BancoDados.thisComponent.skin[0].textura;
         AplicarNome("Carla");
         Assert.Contains("incompatível.\"", Tela());
@@ -98,8 +90,8 @@ public class SkinTests : Jogo
     [Fact]
     public void EscolhaFeitaDuranteODownloadFica()
     {
-        Editor();
-        AplicarNome("Ana", Slot1);
+        EditorDeHeroi();
+        AplicarNome("Ana", Slot(1));
         Assert.NotNull(Hud_MenuPrincipal.customSkin);
         Assert.Equal(3, Heroi.SkinId);
         Assert.Same(BancoDados.thisComponent.skin[3].textura, Corpo);
