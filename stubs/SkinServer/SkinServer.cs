@@ -32,11 +32,11 @@ public sealed class SkinServer : IDisposable
     /// <summary>The file a request asks for, or null.</summary>
     string Arquivo(HttpListenerRequest r)
     {
-        string nome = null;
+        string nome = null, caminhoUrl = r.Url.AbsolutePath;
         const string prefixo = "/upload/all/nickname/";
-        if (r.Url.AbsolutePath.StartsWith(prefixo)) nome = r.Url.AbsolutePath.Substring(prefixo.Length);
-        else if (r.Url.AbsolutePath == "/skin.php" && HttpUtility.ParseQueryString(r.Url.Query)["username_catalog"] == "nickname")
-            nome = HttpUtility.ParseQueryString(r.Url.Query)["username_file"];
+        var consulta = HttpUtility.ParseQueryString(r.Url.Query);
+        if (caminhoUrl.StartsWith(prefixo)) nome = caminhoUrl.Substring(prefixo.Length);
+        else if (caminhoUrl == "/skin.php" && consulta["username_catalog"] == "nickname") nome = consulta["username_file"];
         if (string.IsNullOrEmpty(nome) || nome != Path.GetFileName(nome)) return null;
         string caminho = Path.Combine(pasta, nome);
         return File.Exists(caminho) ? caminho : null;

@@ -60,7 +60,11 @@ namespace UnityEngine
             float x1 = Mathf.Min(a.x + a.width, b.x + b.width), y1 = Mathf.Min(a.y + a.height, b.y + b.height);
             return new Rect(x0, y0, Mathf.Max(0, x1 - x0), Mathf.Max(0, y1 - y0));
         }
-        static bool Visible(Rect s) => Intersect(s, clip).width > 0 && Intersect(s, clip).height > 0;
+        static bool Visible(Rect s)
+        {
+            Rect i = Intersect(s, clip);
+            return i.width > 0 && i.height > 0;
+        }
         static void Record(string text, Rect r)
         {
             Rect s = ToScreen(r);
