@@ -182,6 +182,12 @@ public class BancoDados : MonoBehaviour
         newItem.artefatoStatus.EfeitoDuracao = fonte.artefatoStatus.EfeitoDuracao;
         newItem.artefatoStatus.EfeitoDano = fonte.artefatoStatus.EfeitoDano;
 
+        newItem.armaduraStatus = new BancoDados.itens.ArmaduraStatus();
+        newItem.armaduraStatus.ArmaduraBonusVida = fonte.armaduraStatus.ArmaduraBonusVida;
+        newItem.armaduraStatus.ArmaduraReviveOnDeath = fonte.armaduraStatus.ArmaduraReviveOnDeath;
+        newItem.armaduraStatus.ArmaduraMeleeSpeed = fonte.armaduraStatus.ArmaduraMeleeSpeed;
+        newItem.pointEncantamento = fonte.pointEncantamento;
+
 
 
 
@@ -237,8 +243,8 @@ public class BancoDados : MonoBehaviour
         for (int i = 0; i < Itens.Length; i++)
         {
             Itens[i].id = i;
-            // Random weapon pool: Arma or Arco (enum values below 3, excluding Armadura) with a
-            // name longer than one character and Comum rarity.
+            // Random equipment pool: Arma, Arco or Armadura (enum values below 3, the equipment
+            // slots) with a name longer than one character and Comum rarity.
             if (((int)Itens[i].TipoItem < 3) && (Itens[i].nome.Length>1) && ((int)Itens[i].Raridade < 1))
             {
                 idArmas.Add(i);

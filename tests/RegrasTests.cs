@@ -32,6 +32,7 @@ public class RegrasTests : Jogo
         Assert.Equal((15, 30), (espada.armaStatus.ArmaDano.x, espada.armaStatus.ArmaDano.y));
         Assert.Equal(10, espada.armaStatus.ArmaPower);
         Assert.Equal(99, BancoDados.GetItem(1, 150).Poder);
+        Assert.Equal(20, BancoDados.GetItem(3, 4).armaduraStatus.ArmaduraBonusVida);
         Assert.Equal((10, 20), (BancoDados.GetItem(1, 1).armaStatus.ArmaDano.x, BancoDados.GetItem(1, 1).armaStatus.ArmaDano.y));
 
         var sorteados = Enumerable.Range(0, 300).Select(_ => BancoDados.GetRandArma()).Distinct().OrderBy(i => i);
