@@ -62,7 +62,8 @@ public class Hud_MenuPrincipal : MonoBehaviour
             PlayerPrefs.GetInt("Player"+PlayerSelection+"_Poder"),
             PlayerPrefs.GetInt("Player"+PlayerSelection+"_Dinheiro")
         };
-        dadosPlayer[0] = dadosPlayer[1] = 1;
+        dadosPlayer[0] = Mathf.Max(dadosPlayer[0], 1);
+        dadosPlayer[1] = Mathf.Max(dadosPlayer[1], 1);
         refleshOrderSkin();
     }
     public void refleshOrderSkin(int type = 0)

@@ -16,6 +16,14 @@ public class MenuPrincipalTests : Jogo
             Assert.Contains(t, tela);
         Assert.Equal(2, tela.Split("\"1\"").Length - 1);
         Assert.Contains("\"0\"", tela);
+
+        // A saved level and power are shown as they are.
+        PlayerPrefs.SetInt("Player0_Nivel", 7);
+        PlayerPrefs.SetInt("Player0_Poder", 12);
+        Iniciar();
+        Cmd("click 960 540", "wait 0.5");
+        Assert.Contains("\"7\"", Tela());
+        Assert.Contains("\"12\"", Tela());
     }
 
     [Fact]
