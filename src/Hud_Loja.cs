@@ -96,7 +96,7 @@ public class Hud_Loja : MonoBehaviour
                 // The press must land on the rectangle stored by the last OnGUI pass. ButtonPos is
                 // only set while the player can afford the item, so the rect is stale or empty
                 // otherwise.
-                if (Input.GetKeyDown(KeyCode.Mouse0) && Hud.CheckPress(ButtonPos) && playerAtual.Dinheiro >= ValorCompra)
+                if (aba == 0 && Input.GetKeyDown(KeyCode.Mouse0) && Hud.CheckPress(ButtonPos) && playerAtual.Dinheiro >= ValorCompra)
                 {
                     Comprando = true;
                     atualSound.Play();

@@ -41,6 +41,9 @@ public class LojaInventarioTests : Jogo
         Assert.Contains("\"RECEBIDO\"", tela);
         Assert.Contains($"\"{item.Poder}\"", tela);
         Assert.Contains($"\"{item.nome}\"", tela);
+        // A hold where the offer button was buys nothing while the received item shows.
+        Cmd("hold 1470 835 1.2");
+        Assert.Single(Jogador.bag);
         Clicar("DEMAIS!");
         Cmd("wait 0.1");
         Assert.Contains("\"FERREIRO\"", Tela().ToUpper());
