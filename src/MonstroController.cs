@@ -118,10 +118,9 @@ public class MonstroController : MonoBehaviour
         if (MoveSpeed > 0.1f)
         {
             eixoRot.transform.rotation = Quaternion.LookRotation(InputMov, eixoRot.transform.up);
-            // InputMov is scaled by MoveSpeed here and again on the next line. The displacement
-            // per frame is therefore direction * MoveSpeed² * deltaTime.
-            InputMov = (InputMov.magnitude < 1 ? InputMov : InputMov.normalized) * MoveSpeed;
-            gravidade+= InputMov * MoveSpeed * delta;
+            // The displacement per frame is direction * MoveSpeed * deltaTime.
+            Vector3 movimento = (InputMov.magnitude < 1 ? InputMov : InputMov.normalized) * MoveSpeed;
+            gravidade+= movimento * delta;
             
         }
         else
@@ -161,7 +160,7 @@ public class MonstroController : MonoBehaviour
 		// being hit.
 		if(id > 1)
 		{
-			anim.SetBool("Morto", true);
+			if (anim) anim.SetBool("Morto", true);
 			
 			Destroy(gameObject, 1);
 			Destroy(this);

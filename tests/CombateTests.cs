@@ -50,6 +50,15 @@ public class CombateTests : Jogo
 
         Cmd("wait 1", Ataque + " 0.1");
         Assert.NotEmpty(Sons("erro_Espada"));
+
+        // A monster with no Animator dies all the same.
+        MonstroController semAnimador = Zumbi(new Vector3(10, 0, 10));
+        Cmd("wait 0.1");
+        semAnimador.anim = null;
+        corpo = semAnimador.gameObject;
+        semAnimador.AplicHit(100);
+        Cmd("wait 1.1");
+        Assert.False(corpo);
     }
 
     [Fact]
@@ -113,7 +122,12 @@ public class CombateTests : Jogo
     {
         Acampamento();
         MonstroController zumbi = Zumbi(new Vector3(6, 0, 0));
-        Cmd("wait 3.2");
+        Cmd("wait 1.1");
+        float x = zumbi.transform.position.x;
+        Cmd("wait 1");
+        // SpeedMove 1.5 units a second.
+        Assert.Equal(1.5f, x - zumbi.transform.position.x, 1);
+        Cmd("wait 2.1");
         Assert.InRange(Vector3.Distance(zumbi.transform.position, Jogador.transform.position), 1.3f, 1.5f);
         Assert.Contains("StartAtack", zumbi.anim.triggers);
         Assert.NotEmpty(Sons("zumbi_preataque"));
