@@ -40,7 +40,7 @@ public class CustomPlayer : MonoBehaviour
             // origin.
             ArmaD.transform.parent = MaoD.transform;
             ArmaD.transform.localPosition = Vector3.zero;
-            ArmaD.transform.localEulerAngles = Vector3.one;
+            ArmaD.transform.localEulerAngles = Vector3.zero;
         }
 
         if (atualItem.prefabHandE != null)
@@ -49,7 +49,7 @@ public class CustomPlayer : MonoBehaviour
             
             ArmaE.transform.parent = MaoE.transform;
             ArmaE.transform.localPosition = Vector3.zero;
-            ArmaE.transform.localEulerAngles = Vector3.one;
+            ArmaE.transform.localEulerAngles = Vector3.zero;
         }
     }
 
@@ -73,6 +73,7 @@ public class CustomPlayer : MonoBehaviour
             newName = "Player";
         }
         playerName = newName;
+        StopCoroutine("downloadSkin");
         StartCoroutine("downloadSkin");
     }
 
@@ -200,7 +201,7 @@ public class CustomPlayer : MonoBehaviour
     public void LoadPlayer(int cont)
     {
         newSkin(PlayerPrefs.GetInt("Player" + cont + "_Skin"));
-        setName(PlayerPrefs.GetString("Player0_Name"));
+        setName(PlayerPrefs.GetString("Player" + cont + "_Name"));
     }
     
     /// <summary>

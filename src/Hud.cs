@@ -68,7 +68,7 @@ public class Hud : MonoBehaviour
         // own color or shadow.
         bool btn = GUI.Button(new Rect(pos.x, pos.y, pos.width, pos.height), "");
         if (Shadown)
-            LabelShadown(new Rect(pos.x, pos.y, pos.width, pos.height), texto, colorText, 1);
+            LabelShadown(new Rect(pos.x, pos.y, pos.width, pos.height), texto, colorText, shadown);
         else
         {
             GUI.color = colorText;
@@ -86,7 +86,7 @@ public class Hud : MonoBehaviour
     public static void CreateBarInvert(Rect pos, Texture bar, float atual, float max)
     {
         int intPorcent = (int)(pos.width * (atual / max));
-        GUI.DrawTexture(new Rect(pos.x + intPorcent, pos.y, intPorcent, pos.height), bar);
+        GUI.DrawTexture(new Rect(pos.x + pos.width - intPorcent, pos.y, intPorcent, pos.height), bar);
     }
     public static void HorizontalSlider(Rect AtualPos, float atualBase, float atualMax, Texture pixelWhiter)
     {

@@ -92,7 +92,7 @@ public class Hud_Character : MonoBehaviour
 
             // The player outline is shown only when a sphere cast from the player back toward the
             // camera hits something, which means the view is blocked.
-            outline.enabled = Physics.SphereCast(PlayerSelection.transform.position, 0.1f, -CameraForward, out hit);
+            outline.enabled = Physics.SphereCast(PlayerSelection.transform.position, 0.1f, -CameraForward, out hit, Vector3.Distance(PlayerSelection.transform.position, CameraMain.transform.position));
         }
     }
     [HideInInspector]

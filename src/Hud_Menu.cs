@@ -158,9 +158,8 @@ public class Hud_Menu : MonoBehaviour
                 // index 4. Index 5 would fall outside the track.
                 if (createrTriggerInt(Rect, textosGraficos[0], marginSpace, Configuration.Grafico, textosQualidade, 5))
                 {
-                    // The wrap uses textos.Length, not the number of quality names, so the index
-                    // that comes after the last one depends on how many menu texts are loaded.
-                    Configuration.Grafico = (Configuration.Grafico + 1) % textos.Length;
+                    // Wraps at the slider's 5 options.
+                    Configuration.Grafico = (Configuration.Grafico + 1) % 5;
                     Configuration.SaveConfig(true);
                 }
                 Rect.y += ySpace;

@@ -136,9 +136,9 @@ public class OlhosAnim : MonoBehaviour
         else
         {
             baseScaleOlho[0] = new Vector3(
-            sizeBase.x, sizeBase.y, sizeBase.z);
-            baseScaleOlho[1] = new Vector3(
             -sizeBase.x, sizeBase.y, sizeBase.z);
+            baseScaleOlho[1] = new Vector3(
+            sizeBase.x, sizeBase.y, sizeBase.z);
         }
 
         // Force snaps the parts into place and starts open. Otherwise the eyes start closed and
