@@ -68,7 +68,7 @@ public class Zumbi_IA : MonoBehaviour
                     {
                         Atacando = true;
                         delay = DelayAtack;
-                        MC.anim.SetTrigger("StartAtack");
+                        if (MC.anim) MC.anim.SetTrigger("StartAtack");
                         AudioController.New(PreAtack[Random.Range(0, 100) % PreAtack.Length], transform.position);
                     }
                     // Stops in place while in range even during cooldown, so the enemy does not

@@ -51,10 +51,12 @@ public class CombateTests : Jogo
         Cmd("wait 1", Ataque + " 0.1");
         Assert.NotEmpty(Sons("erro_Espada"));
 
-        // A monster with no Animator dies all the same.
-        MonstroController semAnimador = Zumbi(new Vector3(10, 0, 10));
+        // A monster with no Animator attacks and dies all the same.
+        MonstroController semAnimador = Zumbi(new Vector3(1.2f, 0, 0));
         Cmd("wait 0.1");
         semAnimador.anim = null;
+        Cmd("wait 1");
+        Assert.NotEmpty(Sons("zumbi_preataque"));
         corpo = semAnimador.gameObject;
         semAnimador.AplicHit(100);
         Cmd("wait 1.1");
