@@ -53,7 +53,7 @@ public class Configuration : MonoBehaviour
     }
     public static void UpdateGrafico()
     {
-        GameObject CameraObj =  Camera.main.transform.gameObject;
+        GameObject CameraObj =  Camera.main.gameObject;
         QualitySettings.SetQualityLevel(Grafico);
 
         if (CameraObj && CameraObj.GetComponent<PostProcessLayer>())

@@ -49,7 +49,7 @@ public class Hud : MonoBehaviour
     {
         if (boxPack > -1)
             RestoreBox(boxPack);
-        GUI.Box(new Rect(pos.x, pos.y, pos.width, pos.height), "");
+        GUI.Box(pos, "");
     }
     /// <summary>
     /// A buttonPack below 0 makes the button invisible, because GUI.color is set to clear. The text
@@ -66,13 +66,13 @@ public class Hud : MonoBehaviour
 
         // The button is drawn with empty text, and the text is drawn separately so it can take its
         // own color or shadow.
-        bool btn = GUI.Button(new Rect(pos.x, pos.y, pos.width, pos.height), "");
+        bool btn = GUI.Button(pos, "");
         if (Shadown)
-            LabelShadown(new Rect(pos.x, pos.y, pos.width, pos.height), texto, colorText, shadown);
+            LabelShadown(pos, texto, colorText, shadown);
         else
         {
             GUI.color = colorText;
-            GUI.Label(new Rect(pos.x, pos.y, pos.width, pos.height), texto);
+            GUI.Label(pos, texto);
         }
         GUI.color = Color.white;
         return btn;
@@ -80,7 +80,7 @@ public class Hud : MonoBehaviour
     public static void CreateBar(Rect pos, Texture bar, float atual, float max)
     {
         // When max is 0, the width becomes NaN or infinite.
-        GUI.DrawTexture(new Rect(pos.x, pos.y, (float)(pos.width * (atual / max)), pos.height), bar);
+        GUI.DrawTexture(new Rect(pos.x, pos.y, pos.width * (atual / max), pos.height), bar);
     }
 
     public static void CreateBarInvert(Rect pos, Texture bar, float atual, float max)

@@ -39,7 +39,7 @@ public class Hud_Character : MonoBehaviour
     /// </summary>
     private void Awake()
     {
-        CameraMain = Camera.main.transform.gameObject;
+        CameraMain = Camera.main.gameObject;
         thisComponent = this;
         if (PlayerSelection)
         {

@@ -61,7 +61,7 @@ public class Hud_Menu : MonoBehaviour
             // Integer division happens before the float conversion, so on a 1080 pixel screen
             // multiply is 10, not 10.8. All sizes therefore step in whole units of one hundredth
             // of the screen height.
-            float multiply = (Screen.height) / 100;
+            float multiply = Screen.height / 100;
             int multiplyInt = (int)multiply;
             GUI.skin = skinGUI;
             GUI.skin.label.font = fonts[0];
@@ -86,7 +86,7 @@ public class Hud_Menu : MonoBehaviour
             Rect Rect = new Rect(13 * multiplyInt, 24 * multiplyInt, 102 * multiplyInt, 7 * multiplyInt);
             // With multiplyInt 10, each row is 70 pixels tall and each step is 85, leaving a 15
             // pixel gap between rows.
-            int ySpace = (int)(8.5f * multiplyInt), marginSpace = (multiplyInt * 2);
+            int ySpace = (int)(8.5f * multiplyInt), marginSpace = multiplyInt * 2;
             if (aba == 0)
             {
                 if (createButton(Rect, textos[0], marginSpace))
@@ -297,7 +297,7 @@ public class Hud_Menu : MonoBehaviour
         float marginCursor = rect.height * 0.1f;
         // The travel distance is the track width minus the knob size. With rect.height 70 and
         // rect.width 350, the knob is 56 wide, so index 2 of 5 sits 147 pixels in.
-        GUI.DrawTexture(new Rect(rect.x + ((rect.width - (rect.height - marginCursor * 2)) * (status / (float)(maxOptions - 1))),
+        GUI.DrawTexture(new Rect(rect.x + ((rect.width - (rect.height - marginCursor * 2)) * (status / (maxOptions - 1))),
             rect.y + marginCursor,
             rect.height - marginCursor * 2,
             rect.height - marginCursor * 2), icons[6]);

@@ -42,7 +42,7 @@ public class Hud_MenuPrincipal : MonoBehaviour
     string[] Opcoes = { "Acessibilidade", "Configurações", "Sair" };
     private void Awake()
     {
-        cam = Camera.main.transform.gameObject;
+        cam = Camera.main.gameObject;
         Aba = 0;
     }
     private void Start()
@@ -127,7 +127,7 @@ public class Hud_MenuPrincipal : MonoBehaviour
         if (Aba > -1)
         {
             // Integer division, so the unit is whole: a 1080 px tall screen gives widt = sx = 10.
-            float widt = (Screen.height / 100);
+            float widt = Screen.height / 100;
             int sx = (int)widt;
             GUI.skin = skinGUI;
             GUI.skin.label.alignment = TextAnchor.UpperLeft;

@@ -100,6 +100,6 @@ public class InputController : MonoBehaviour
     private void OnDestroy()
     {
         // Takes the joystick parent with it, so that parent must hold only the controls.
-        Destroy(virtualJoystick.transform.parent.transform.gameObject);
+        Destroy(virtualJoystick.transform.parent.gameObject);
     }
 }

@@ -51,7 +51,7 @@ public class MobSpawn : MonoBehaviour
 	void Spawn()
 	{
 		BancoDados.monstros newmonstro = BancoDados.thisComponent.Monstros[IdSpawn];
-		GameObject newEnemy = Instantiate(newmonstro.prefab, positionSpawn.transform.position, positionSpawn.transform.rotation);
+		GameObject newEnemy = Instantiate(newmonstro.prefab, positionSpawn.position, positionSpawn.rotation);
 		// Random offset on the ground plane within ±areaSpawn on X and Z.
 		newEnemy.transform.position += new Vector3(Random.Range(-areaSpawn, areaSpawn), 0, Random.Range(-areaSpawn, areaSpawn)); 
 		newEnemy.GetComponent<MonstroController>().StartMonstro(newmonstro, Random.Range(0,360));

@@ -170,7 +170,7 @@ public class MonstroController : MonoBehaviour
 
 			if(DeadSond.Length > 0)
 			{
-				AudioClip randomDead = DeadSond[Random.Range(0,100)%(DeadSond.Length)];
+				AudioClip randomDead = DeadSond[Random.Range(0,100)%DeadSond.Length];
 				AudioController.New(randomDead, transform.position, 1, true);
 			}
 		}

@@ -53,7 +53,7 @@ public class OlhosAnim : MonoBehaviour
         }
 
         Color32[] myColor = new Color32[]{
-            new Color32(cor.r, cor.g, cor.b, ((byte)255)),
+            new Color32(cor.r, cor.g, cor.b, 255),
             Color.white
         };
 
@@ -103,7 +103,7 @@ public class OlhosAnim : MonoBehaviour
         atualType = type;
 
         // Types 4 and 6 keep the eyes still. Type 6 also pulls both parts to zero.
-        motionOlho = (atualType != 4 && !(atualType == 6));
+        motionOlho = atualType != 4 && atualType != 6;
 
         newStage(stage, true);
     }

@@ -118,7 +118,7 @@ public class PlayerController : MonoBehaviour
     {
         if (value > -1)
         {
-            if ((int)bag[value].TipoItem == (int)BancoDados.itens.typeItem.Arma)
+            if (bag[value].TipoItem == BancoDados.itens.typeItem.Arma)
             {
                 BancoDados.itens Temp = arma;
                 arma = bag[value];
@@ -250,9 +250,9 @@ public class PlayerController : MonoBehaviour
     {
         CC = GetComponent<CharacterController>();
 
-        cameraMain = Camera.main.transform.gameObject;
+        cameraMain = Camera.main.gameObject;
 
-        eixoRot = Anim.transform.gameObject;
+        eixoRot = Anim.gameObject;
 
 
         Vida = VidaAtual = VidaBase;
@@ -445,7 +445,7 @@ public class PlayerController : MonoBehaviour
 
         if (pressArco)
         {
-            GetComponent<CustomPlayer>().SetEquip(GetComponent<PlayerController>().arco);
+            GetComponent<CustomPlayer>().SetEquip(arco);
             arcoAtack = true;
             Anim.SetBool("ArcoAtaque", arcoAtack);
 
@@ -464,7 +464,7 @@ public class PlayerController : MonoBehaviour
         // The arrow leaves only when the button is released after the draw time.
         if (delayAtackBow < 0 && !pressArco)
         {
-            GetComponent<CustomPlayer>().SetEquip(GetComponent<PlayerController>().arma);
+            GetComponent<CustomPlayer>().SetEquip(arma);
 
             arcoAtack = false;
             Anim.SetBool("ArcoAtaque", arcoAtack);
@@ -528,7 +528,7 @@ public class PlayerController : MonoBehaviour
     public void UpdateRot(bool motion, bool force)
     {
         // Input beyond length 0.3 counts as moving; below that the player only turns or stands.
-        float MoveMotion = (InputMov.magnitude / 3);
+        float MoveMotion = InputMov.magnitude / 3;
         float MoveSpeed_Final = MoveMotion * MoveSpeed;
 
 
@@ -539,7 +539,7 @@ public class PlayerController : MonoBehaviour
 
 
 
-        if (MoveMotion > (.1f) && (!atacando | force))
+        if (MoveMotion > .1f && (!atacando || force))
         {
             baseMotion = transform.position + (InputMov.normalized * .1f);
 
@@ -568,7 +568,7 @@ public class PlayerController : MonoBehaviour
             InputMov = (InputMov.magnitude < 1? InputMov : InputMov.normalized) * MoveSpeed;
 
             // No walking while drawing the bow, and not when only turning for a swing.
-            if (!arcoAtack &  motion)
+            if (!arcoAtack && motion)
                 Gravity += InputMov * deltaTime;
         }
         else
