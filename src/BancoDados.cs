@@ -147,7 +147,7 @@ public class BancoDados : MonoBehaviour
         {
             // Damage grows by e^(0.0438 * power). Example: power 10 gives about 1.55, so base
             // 10..20 becomes 15..31 after truncation.
-            float danoAdd = Mathf.Exp((100 * 0.0438f) / 100 * newPoder);
+            float danoAdd = Mathf.Exp(0.0438f * newPoder);
             newItem.armaStatus.ArmaDano = new Vector2Int((int)(fonte.armaStatus.ArmaDano.x * danoAdd), (int)(fonte.armaStatus.ArmaDano.y * danoAdd));
         }
         else
@@ -168,13 +168,13 @@ public class BancoDados : MonoBehaviour
         newItem.armaStatus.coletaAlma = fonte.armaStatus.coletaAlma;
         newItem.armaStatus.Combo =  fonte.armaStatus.Combo;
 
-        newItem.arcoStatus = new BancoDados.itens.ArcoStatus(); 
+        newItem.arcoStatus = new itens.ArcoStatus();
         newItem.arcoStatus.MunicaoPack = fonte.arcoStatus.MunicaoPack;
         newItem.arcoStatus.Carregar = fonte.arcoStatus.Carregar;
         newItem.arcoStatus.Especial = fonte.arcoStatus.Especial;
 
 
-        newItem.artefatoStatus = new BancoDados.itens.ArtefatoStatus();
+        newItem.artefatoStatus = new itens.ArtefatoStatus();
         newItem.artefatoStatus.comentario = fonte.artefatoStatus.comentario;
         newItem.artefatoStatus.Cooldown = fonte.artefatoStatus.Cooldown;
         newItem.artefatoStatus.Efeito = fonte.artefatoStatus.Efeito;
@@ -182,7 +182,7 @@ public class BancoDados : MonoBehaviour
         newItem.artefatoStatus.EfeitoDuracao = fonte.artefatoStatus.EfeitoDuracao;
         newItem.artefatoStatus.EfeitoDano = fonte.artefatoStatus.EfeitoDano;
 
-        newItem.armaduraStatus = new BancoDados.itens.ArmaduraStatus();
+        newItem.armaduraStatus = new itens.ArmaduraStatus();
         newItem.armaduraStatus.ArmaduraBonusVida = fonte.armaduraStatus.ArmaduraBonusVida;
         newItem.armaduraStatus.ArmaduraReviveOnDeath = fonte.armaduraStatus.ArmaduraReviveOnDeath;
         newItem.armaduraStatus.ArmaduraMeleeSpeed = fonte.armaduraStatus.ArmaduraMeleeSpeed;
@@ -243,15 +243,15 @@ public class BancoDados : MonoBehaviour
         for (int i = 0; i < Itens.Length; i++)
         {
             Itens[i].id = i;
-            // Random equipment pool: Arma, Arco or Armadura (enum values below 3, the equipment
-            // slots) with a name longer than one character and Comum rarity.
-            if (((int)Itens[i].TipoItem < 3) && (Itens[i].nome.Length>1) && ((int)Itens[i].Raridade < 1))
+            // Random equipment pool: Arma, Arco or Armadura (the types before Artefato, the
+            // equipment slots) with a name longer than one character and Comum rarity.
+            if ((Itens[i].TipoItem < itens.typeItem.Artefato) && (Itens[i].nome.Length>1) && (Itens[i].Raridade == itens.raridade.Comum))
             {
                 idArmas.Add(i);
             }
             else
             {
-                if (Itens[i].TipoItem == itens.typeItem.Artefato && (Itens[i].nome.Length > 1) && ((int)Itens[i].Raridade < 1))
+                if (Itens[i].TipoItem == itens.typeItem.Artefato && (Itens[i].nome.Length > 1) && (Itens[i].Raridade == itens.raridade.Comum))
                 {
                     idArtefatos.Add(i);
                 }

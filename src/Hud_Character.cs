@@ -62,10 +62,9 @@ public class Hud_Character : MonoBehaviour
     float alpha;
     void Update()
     {
-        float deltaTime = Time.deltaTime;
         // The camera eases toward endPos at 10 units a second, in local space, because Awake
         // parents it to PlayerSelection.
-        CameraMain.transform.localPosition = Vector3.MoveTowards(CameraMain.transform.localPosition, endPos, 10 * deltaTime);
+        CameraMain.transform.localPosition = Vector3.MoveTowards(CameraMain.transform.localPosition, endPos, 10 * Time.deltaTime);
 
         // Space cycles alpha through 1, 0.5 and 0. Any other value, including the starting 0, goes
         // to 1 first.
@@ -477,7 +476,7 @@ public class Hud_Character : MonoBehaviour
                     if (TypeItemSel < 2)
                     {
                         GUI.DrawTexture(new Rect(inv.x + newScaleGUI, bil, newScaleGUI * 5, newScaleGUI * 5), icons[9], ScaleMode.ScaleToFit);
-                        GUI.DrawTexture(new Rect(inv.x + newScaleGUI, bil + newScaleGUI, newScaleGUI * 5, newScaleGUI * 3), typeItem[(int)ItemSelectionado.TipoItem], ScaleMode.ScaleToFit);
+                        GUI.DrawTexture(new Rect(inv.x + newScaleGUI, bil + newScaleGUI, newScaleGUI * 5, newScaleGUI * 3), typeItem[TypeItemSel], ScaleMode.ScaleToFit);
                         GUI.skin.label.alignment = TextAnchor.MiddleLeft;
                         // Damage is shown as one value when the minimum and maximum match, and as
                         // "x-y" otherwise.

@@ -181,7 +181,7 @@ public class Hud_Loja : MonoBehaviour
 
                 Rect pos = new Rect(onePixel * 2, onePixel * 2, onePixel * 12, onePixel * 6);
                 GUI.skin.label.fontSize = (int)(5 * scaleRes);
-                GUI.skin.label.font = Hud.thisComponent.fonts[0];
+                GUI.skin.label.font = fonts[0];
                 Hud.ShowMoney(pos, icons[2], ouroAtual, onePixel*0.25f); 
 
                 Vector2 sizeBox = new Vector2(onePixel * 76, onePixel * 90);
@@ -229,9 +229,8 @@ public class Hud_Loja : MonoBehaviour
                 }
                 pos = new Rect(pos.x + onePixel * 13, pos.y + onePixel * 73, pos.width - onePixel * 13 * 2, onePixel * 9);
 
-                // Same as ouroAtual >= ValorCompra. When gold is short, the buy button and its hit
-                // area are not drawn.
-                if (ouroAtual > ValorCompra - 1)
+                // When gold is short, the buy button and its hit area are not drawn.
+                if (ouroAtual >= ValorCompra)
                 {
                     ButtonPos = pos;
                     Hud.Button(pos, "", Color.white, 0, false);

@@ -228,8 +228,6 @@ public class Hud_MenuPrincipal : MonoBehaviour
                 {
                     LoadingScreenControl.Load(1, "Acampamento");
                 }
-                GUI.color = new Color(1, 1, 1, .2f);
-
                 GUI.color = Color.white;
             }
             else if (Aba == 3)
