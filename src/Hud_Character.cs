@@ -425,7 +425,7 @@ public class Hud_Character : MonoBehaviour
                     BagSelection = -1;
                     return;
                 }
-                BancoDados.itens billInfor = BancoDados.thisComponent.Itens[ItemSelectionado.id];
+                BancoDados.itens itemCatalogo = BancoDados.thisComponent.Itens[ItemSelectionado.id];
 
                 inv.x += inv.width + newScaleGUI * 2;
                 inv.width = newScaleGUI * 62;
@@ -460,14 +460,14 @@ public class Hud_Character : MonoBehaviour
                         , raridade[(int)ItemSelectionado.Raridade].ToUpper(), Color.white, 1);
 
                     //Nome e Descrição
-                    float bil = inv.y + newScaleGUI * 12;
+                    float posTexto = inv.y + newScaleGUI * 12;
                     GUI.skin.label.alignment = TextAnchor.MiddleLeft;
                     // Names longer than 15 characters use a smaller font and a thinner shadow.
-                    GUI.skin.label.fontSize = (int)(scaleGUI * (billInfor.nome.Length > 15 ? 3 : 5));
+                    GUI.skin.label.fontSize = (int)(scaleGUI * (itemCatalogo.nome.Length > 15 ? 3 : 5));
                     GUI.skin.label.font = fonts[0];
-                    Hud.LabelShadown(new Rect(inv.x + newScaleGUI, bil, inv.width, newScaleGUI * 9), billInfor.nome, Color.white, scaleGUI * (billInfor.nome.Length > 15 ? 0.2f : 0.4f));
+                    Hud.LabelShadown(new Rect(inv.x + newScaleGUI, posTexto, inv.width, newScaleGUI * 9), itemCatalogo.nome, Color.white, scaleGUI * (itemCatalogo.nome.Length > 15 ? 0.2f : 0.4f));
 
-                    bil += newScaleGUI * 8;
+                    posTexto += newScaleGUI * 8;
                     GUI.skin.label.font = fonts[1];
                     GUI.skin.label.fontSize = (int)(scaleGUI * 2.5f);
 
@@ -475,16 +475,16 @@ public class Hud_Character : MonoBehaviour
                     // and the ammunition bar; value 0 picks up text 8 and the area bar.
                     if (TypeItemSel < 2)
                     {
-                        GUI.DrawTexture(new Rect(inv.x + newScaleGUI, bil, newScaleGUI * 5, newScaleGUI * 5), icons[9], ScaleMode.ScaleToFit);
-                        GUI.DrawTexture(new Rect(inv.x + newScaleGUI, bil + newScaleGUI, newScaleGUI * 5, newScaleGUI * 3), typeItem[TypeItemSel], ScaleMode.ScaleToFit);
+                        GUI.DrawTexture(new Rect(inv.x + newScaleGUI, posTexto, newScaleGUI * 5, newScaleGUI * 5), icons[9], ScaleMode.ScaleToFit);
+                        GUI.DrawTexture(new Rect(inv.x + newScaleGUI, posTexto + newScaleGUI, newScaleGUI * 5, newScaleGUI * 3), typeItem[TypeItemSel], ScaleMode.ScaleToFit);
                         GUI.skin.label.alignment = TextAnchor.MiddleLeft;
                         // Damage is shown as one value when the minimum and maximum match, and as
                         // "x-y" otherwise.
-                        GUI.Label(new Rect(inv.x + newScaleGUI * 7, bil, inv.width, newScaleGUI * 5), (ItemSelectionado.armaStatus.ArmaDano.x == ItemSelectionado.armaStatus.ArmaDano.y ? ItemSelectionado.armaStatus.ArmaDano.y + "" : ItemSelectionado.armaStatus.ArmaDano.x + "-" + ItemSelectionado.armaStatus.ArmaDano.y) + " " + textos[8 + TypeItemSel]);
-                        bil += newScaleGUI * 7;
+                        GUI.Label(new Rect(inv.x + newScaleGUI * 7, posTexto, inv.width, newScaleGUI * 5), (ItemSelectionado.armaStatus.ArmaDano.x == ItemSelectionado.armaStatus.ArmaDano.y ? ItemSelectionado.armaStatus.ArmaDano.y + "" : ItemSelectionado.armaStatus.ArmaDano.x + "-" + ItemSelectionado.armaStatus.ArmaDano.y) + " " + textos[8 + TypeItemSel]);
+                        posTexto += newScaleGUI * 7;
                     }
                     GUI.skin.label.alignment = TextAnchor.UpperLeft;
-                    Hud.LabelShadown(new Rect(inv.x + newScaleGUI, bil, inv.width - newScaleGUI, newScaleGUI * 8), billInfor.descricao, Color.white, scaleGUI * 0.15f);
+                    Hud.LabelShadown(new Rect(inv.x + newScaleGUI, posTexto, inv.width - newScaleGUI, newScaleGUI * 8), itemCatalogo.descricao, Color.white, scaleGUI * 0.15f);
 
                 }
 

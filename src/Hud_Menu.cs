@@ -312,18 +312,18 @@ public class Hud_Menu : MonoBehaviour
     /// </summary>
     float createrHorizontalBar(Rect interfacePos, string text, int margem, float GetValue, Vector2 mousePos)
     {
-        float return_ = GetValue;
+        float novoValor = GetValue;
         Rect rect = new Rect(interfacePos.x + interfacePos.width / 2, interfacePos.y, interfacePos.width / 2 - margem * 2, interfacePos.height);
         createButton(interfacePos, text, margem);
         if (mousePos.x > interfacePos.x && mousePos.x < interfacePos.x + interfacePos.width && mousePos.y > interfacePos.y && mousePos.y < interfacePos.y + interfacePos.height)
-            return_ = Mathf.Clamp((mousePos.x - rect.x) / rect.width, 0, 1);
+            novoValor = Mathf.Clamp((mousePos.x - rect.x) / rect.width, 0, 1);
 
         Hud.Box(new Rect(rect.x, rect.y + rect.height / 3, rect.width, rect.height / 3), 1);
         float marginCursor = rect.height * 0.1f;
-        Hud.Box(new Rect(rect.x + ((rect.width - (rect.height - marginCursor * 2)) * return_), rect.y + marginCursor,
+        Hud.Box(new Rect(rect.x + ((rect.width - (rect.height - marginCursor * 2)) * novoValor), rect.y + marginCursor,
             rect.height - marginCursor * 2,
             rect.height - marginCursor * 2), 2);
         Hud.RestoreBox();
-        return return_;
+        return novoValor;
     }
 }

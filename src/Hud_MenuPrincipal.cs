@@ -126,42 +126,42 @@ public class Hud_MenuPrincipal : MonoBehaviour
     {
         if (Aba > -1)
         {
-            // Integer division, so the unit is whole: a 1080 px tall screen gives widt = sx = 10.
-            float widt = Screen.height / 100;
-            int sx = (int)widt;
+            // Integer division, so the unit is whole: a 1080 px tall screen gives scaleGUI = sx = 10.
+            float scaleGUI = Screen.height / 100;
+            int sx = (int)scaleGUI;
             GUI.skin = skinGUI;
             GUI.skin.label.alignment = TextAnchor.UpperLeft;
 
             string nome = Player.GetComponent<CustomPlayer>().playerName;
 
-            GUI.skin.label.fontSize = (int)(3 * widt);
+            GUI.skin.label.fontSize = (int)(3 * scaleGUI);
             GUI.Label(new Rect(sx, 0, Screen.width - sx, sx * 10), "Minecraft Dungeons Mobile - V" + BancoDados.GameVersion);
 
             if (Aba == 0)
             {
                 GUI.skin.label.alignment = TextAnchor.MiddleCenter;
-                GUI.skin.label.fontSize = (int)(6 * widt);
+                GUI.skin.label.fontSize = (int)(6 * scaleGUI);
                 GUI.skin.label.font = fonts[0];
                 Hud.LabelShadown(new Rect(0, Screen.height - 20 * sx, Screen.width, sx * 10), Textos[0].ToUpper(), Color.white, 1f);
                 GUI.DrawTexture(new Rect(5 * sx, 5 * sx, 63 * sx, 18 * sx), icons[4], ScaleMode.ScaleToFit);
             }
             else if (Aba == 1)
             {
-                float temp = 7 * sx;
+                float tamLinha = 7 * sx;
                 Vector2 initPos = new Vector2(Screen.width / 2 + 13 * sx, Screen.height / 2 - 16 * sx);
                 GUI.skin.label.alignment = TextAnchor.MiddleLeft;
-                GUI.skin.label.fontSize = (int)(6 * widt);
+                GUI.skin.label.fontSize = (int)(6 * scaleGUI);
                 GUI.skin.label.font = fonts[0];
                 for (int a = 0; a < 3; a++)
                 {
                     // icons[0..2] must line up with dadosPlayer: level, power, money.
-                    GUI.DrawTexture(new Rect(initPos.x, initPos.y + temp * a + sx / 2, temp, temp - sx), icons[a], ScaleMode.ScaleToFit);
-                    Hud.LabelShadown(new Rect(initPos.x + temp + sx, initPos.y + temp * a, temp, temp), dadosPlayer[a] + "", Color.white, 1);
+                    GUI.DrawTexture(new Rect(initPos.x, initPos.y + tamLinha * a + sx / 2, tamLinha, tamLinha - sx), icons[a], ScaleMode.ScaleToFit);
+                    Hud.LabelShadown(new Rect(initPos.x + tamLinha + sx, initPos.y + tamLinha * a, tamLinha, tamLinha), dadosPlayer[a] + "", Color.white, 1);
                 }
-                GUI.skin.label.fontSize = (int)(4 * widt);
+                GUI.skin.label.fontSize = (int)(4 * scaleGUI);
                 GUI.skin.label.alignment = TextAnchor.MiddleCenter;
                 // Drawn over the first row, on the level icon.
-                Hud.LabelShadown(new Rect(initPos.x + sx / 2, initPos.y, temp, temp), "NV", Color.white, 1);
+                Hud.LabelShadown(new Rect(initPos.x + sx / 2, initPos.y, tamLinha, tamLinha), "NV", Color.white, 1);
                 //nome player
                 Vector2 size = new Vector2(40 * sx, 16 * sx);
                 initPos = new Vector2(Screen.width / 2 - size.x / 2, Screen.height / 2 + 9 * sx);
@@ -169,11 +169,11 @@ public class Hud_MenuPrincipal : MonoBehaviour
                 GUI.Box(new Rect(initPos.x, initPos.y, size.x, size.y), "");
                 GUI.color = Color.white;
                 //nome
-                GUI.skin.label.fontSize = (int)(3 * widt);
+                GUI.skin.label.fontSize = (int)(3 * scaleGUI);
                 GUI.skin.label.font = fonts[1];
                 GUI.Label(new Rect(initPos.x, initPos.y, size.x, sx * 6), nome);
 
-                GUI.skin.label.fontSize = (int)(4 * widt);
+                GUI.skin.label.fontSize = (int)(4 * scaleGUI);
                 GUI.skin.label.font = fonts[0];
                 if (Hud.Button(new Rect(initPos.x + sx, initPos.y + 6 * sx, size.x - sx * 2, size.y - sx * 9), Textos[1].ToUpper(), Color.white, 3, false, 1f))
                 {
@@ -190,7 +190,7 @@ public class Hud_MenuPrincipal : MonoBehaviour
                     14*sx,
                 };
                 initPos = new Vector2(Screen.width - 5 * sx, Screen.height - 11 * sx);
-                GUI.skin.label.fontSize = (int)(3 * widt);
+                GUI.skin.label.fontSize = (int)(3 * scaleGUI);
                 GUI.skin.label.font = fonts[1];
                 // Lays out buttons from the right edge leftwards, each tamOpt[a] wide with a 3*sx
                 // gap. The loop stops before index 0.
@@ -223,7 +223,7 @@ public class Hud_MenuPrincipal : MonoBehaviour
                 //Botão
                 initPos.y += 7 * sx;
                 GUI.skin.label.font = fonts[0];
-                GUI.skin.label.fontSize = (int)(5 * widt);
+                GUI.skin.label.fontSize = (int)(5 * scaleGUI);
                 if (Hud.Button(new Rect(initPos.x, initPos.y, 42 * sx, 12 * sx), Textos[4].ToUpper(), Color.white, 0, true, 3f))
                 {
                     LoadingScreenControl.Load(1, "Acampamento");
@@ -232,7 +232,7 @@ public class Hud_MenuPrincipal : MonoBehaviour
             }
             else if (Aba == 3)
             {
-                GUI.skin.label.fontSize = (int)(5 * widt);
+                GUI.skin.label.fontSize = (int)(5 * scaleGUI);
                 GUI.skin.label.font = fonts[0];
 
                 float sideHud = 93 * sx;
@@ -303,10 +303,10 @@ public class Hud_MenuPrincipal : MonoBehaviour
                 GUI.color = Color.black;
                 GUI.Box(nm, "");
                 GUI.color = Color.white;
-                GUI.skin.textField.fontSize = (int)(3 * widt);
+                GUI.skin.textField.fontSize = (int)(3 * scaleGUI);
                 tempName = GUI.TextField(nm, tempName);
 
-                GUI.skin.label.fontSize = (int)(3 * widt);
+                GUI.skin.label.fontSize = (int)(3 * scaleGUI);
                 GUI.skin.label.font = fonts[1];
                 // The Apply button shows only while the typed text differs from the current name.
                 // It saves the name under Player{n}_Name.
@@ -325,7 +325,7 @@ public class Hud_MenuPrincipal : MonoBehaviour
                 GUI.color = Color.black;
                 GUI.Box(PosError, "");
                 GUI.color = Color.white;
-                GUI.skin.label.fontSize = (int)(3 * widt);
+                GUI.skin.label.fontSize = (int)(3 * scaleGUI);
                 GUI.skin.label.alignment = TextAnchor.MiddleLeft;
                 GUI.DrawTexture(new Rect(PosError.x, PosError.y, 9 * sx, PosError.height), null, ScaleMode.ScaleToFit);
                 GUI.Label(new Rect(PosError.x + 9 * sx, PosError.y, PosError.width - 9 * sx, PosError.height), ShowErrorText);

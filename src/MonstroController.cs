@@ -41,10 +41,10 @@ public class MonstroController : MonoBehaviour
 	}
 	public void Update()
 	{
-		BlinKing();
+		Blinking();
         Motion();
 	}
-	private void BlinKing()
+	private void Blinking()
 	{
 		if(blink)
 		{

@@ -7,7 +7,7 @@ using UnityEngine;
 public class OlhosAnim : MonoBehaviour
 {
     public GameObject[] olho;
-    Vector3[] baseScaleOlho = new Vector3[4];
+    Vector3[] basePosOlho = new Vector3[4];
     Vector3 sizeBase = new Vector3(0.25f, 0, 0);
     float alturaOlho = 1;
 
@@ -21,7 +21,7 @@ public class OlhosAnim : MonoBehaviour
 
     void Awake()
     {
-        baseScaleOlho = new Vector3[olho.Length];
+        basePosOlho = new Vector3[olho.Length];
 
         delay = Random.Range(0, delay * 10) % delay;
     }
@@ -117,27 +117,27 @@ public class OlhosAnim : MonoBehaviour
 
         if (atualType == 6)
         {
-            baseScaleOlho[0] = Vector3.zero;
-            baseScaleOlho[1] = Vector3.zero;
+            basePosOlho[0] = Vector3.zero;
+            basePosOlho[1] = Vector3.zero;
         }
         else if (motionOlho)
         {
             // In stage 0, parts 0 and 1 sit at x -0.25 and +0.25. Stage 1 moves both to +0.25 and
             // stage 2 both to -0.25, which makes the glance.
-            baseScaleOlho[0] = new Vector3(
+            basePosOlho[0] = new Vector3(
             stage == 1
             ? sizeBase.x
             : -sizeBase.x, sizeBase.y, sizeBase.z);
-            baseScaleOlho[1] = new Vector3(
+            basePosOlho[1] = new Vector3(
             stage == 2
             ? -sizeBase.x
             : sizeBase.x, sizeBase.y, sizeBase.z);
         }
         else
         {
-            baseScaleOlho[0] = new Vector3(
+            basePosOlho[0] = new Vector3(
             -sizeBase.x, sizeBase.y, sizeBase.z);
-            baseScaleOlho[1] = new Vector3(
+            basePosOlho[1] = new Vector3(
             sizeBase.x, sizeBase.y, sizeBase.z);
         }
 
@@ -147,7 +147,7 @@ public class OlhosAnim : MonoBehaviour
         {
             for (int i = 0; i < 2; i++)
             {
-                olho[i].transform.localPosition = baseScaleOlho[i];
+                olho[i].transform.localPosition = basePosOlho[i];
             }
             piscada = 1;
         }
@@ -186,7 +186,7 @@ public class OlhosAnim : MonoBehaviour
         {
             olho[i].transform.localPosition = Vector3.MoveTowards(
             olho[i].transform.localPosition,
-            baseScaleOlho[i],
+            basePosOlho[i],
             timeUpdate);
         }
 

@@ -245,7 +245,7 @@ public class PlayerController : MonoBehaviour
     }
 
     float deltaTime;
-    #region Funcoes Padroc
+    #region Funcoes Padrao
     private void Awake()
     {
         CC = GetComponent<CharacterController>();
@@ -276,7 +276,7 @@ public class PlayerController : MonoBehaviour
 
         Artefato();
 
-        BlinKing();
+        Blinking();
     }
 
     bool blink;
@@ -284,7 +284,7 @@ public class PlayerController : MonoBehaviour
 
     float speedBlink = .1f;
 
-    private void BlinKing()
+    private void Blinking()
     {
         if (blink)
         {
@@ -295,11 +295,11 @@ public class PlayerController : MonoBehaviour
                 // 0.05 left of 0.1 gives 127.
                 byte value = (byte)Mathf.Min(255, 255 - (255 * (delayBlink / speedBlink)));
 
-                Color32 GreenColor = new Color32(value, value, value, value);
+                Color32 emission = new Color32(value, value, value, value);
 
 
 
-                meshs[0].material.SetColor("_EmissionColor", GreenColor);
+                meshs[0].material.SetColor("_EmissionColor", emission);
                 meshs[0].UpdateGIMaterials();
                 // Every renderer shares the first material, so one color change shows on the whole
                 // body.
@@ -327,7 +327,7 @@ public class PlayerController : MonoBehaviour
     }
     private void NewBlink()
     {
-        // With no renderers there is no flash and BlinKing does nothing.
+        // With no renderers there is no flash and Blinking does nothing.
         blink = meshs.Length > 0;
 
         if(blink) {
@@ -469,25 +469,25 @@ public class PlayerController : MonoBehaviour
             arcoAtack = false;
             Anim.SetBool("ArcoAtaque", arcoAtack);
             delayAtackBow = atackDelayBow;
-            BancoDados.Flecha NewColli = municoes[municoes.Count - 1];
-            GameObject Colli = Instantiate(NewColli.prefab, transform.position, transform.rotation);
+            BancoDados.Flecha municaoAtual = municoes[municoes.Count - 1];
+            GameObject novaFlecha = Instantiate(municaoAtual.prefab, transform.position, transform.rotation);
 
-            Colli.transform.rotation = eixoRot.transform.rotation;
+            novaFlecha.transform.rotation = eixoRot.transform.rotation;
             // Arrows start at the player, facing where the model faces.
-            Colli.transform.position = transform.position;
+            novaFlecha.transform.position = transform.position;
 
-            Colli.GetComponent<Projetil>().StartDispare(gameObject, NewColli.dano);
+            novaFlecha.GetComponent<Projetil>().StartDispare(gameObject, municaoAtual.dano);
 
-            AudioController.New(NewColli.Disparo[Random.Range(0, 100) % NewColli.Disparo.Length], transform.position);
+            AudioController.New(municaoAtual.Disparo[Random.Range(0, 100) % municaoAtual.Disparo.Length], transform.position);
 
-            NewColli.quantidade--;
+            municaoAtual.quantidade--;
 
             // The last remaining stack stays in the list at zero so the list is never empty;
             // BowPress then refuses to draw.
-            if (NewColli.quantidade < 1 && municoes.Count > 1)
+            if (municaoAtual.quantidade < 1 && municoes.Count > 1)
                 municoes.RemoveAt(municoes.Count - 1);
             else
-                municoes[municoes.Count - 1] = NewColli;
+                municoes[municoes.Count - 1] = municaoAtual;
         }
     }
 
