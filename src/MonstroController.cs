@@ -177,7 +177,7 @@ public class MonstroController : MonoBehaviour
 	}
 	public GameObject findEnemy(float areaFind)
 	{
-		GameObject findEnemy = null;
+		GameObject inimigo = null;
 
 		// A zero-distance sphere cast, used as an overlap test around the monster. Setting i to
 		// the length stops at the first player found.
@@ -189,13 +189,13 @@ public class MonstroController : MonoBehaviour
 			{
 				if(hit.GetComponent<PlayerController>())
 				{
-					findEnemy = hit;
+					inimigo = hit;
 					i = hits.Length;
 				}
 			}
         }
 
-		return findEnemy;
+		return inimigo;
 	}
 	public bool AplicarAtack(int dano, float angleHit, float areaHit)
 	{
